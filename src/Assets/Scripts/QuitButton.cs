@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class QuitButton : MonoBehaviour
+{
+
+    public void Quit()
+    {
+        Application.Quit();
+    }
+}
