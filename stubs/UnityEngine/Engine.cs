@@ -6,266 +6,227 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine.SceneManagement;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public class Object
 {
-    public class Object
+    public string name;
+    public static implicit operator bool(Object o) => o is not null;
+    public static T FindObjectOfType<T>() => FindObjectsOfType<T>().FirstOrDefault();
+    public static T[] FindObjectsOfType<T>() => Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToArray();
+}
+
+public class GameObject : Object
+{
+    public int layer;
+    public bool activeSelf = true;
+    public Transform transform;
+    internal List<Component> components = new List<Component>();
+
+    public GameObject(string name)
     {
-        public string name;
-
-        public static implicit operator bool(Object o) => o is not null;
-
-        public static T FindObjectOfType<T>() => FindObjectsOfType<T>().FirstOrDefault();
-
-        public static T[] FindObjectsOfType<T>() => Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToArray();
+        this.name = name;
+        transform = AddComponent<Transform>();
+        Engine.objects.Add(this);
     }
 
-    public class GameObject : Object
+    public GameObject gameObject => this;
+    public bool activeInHierarchy => activeSelf && (!transform.parent || transform.parent.gameObject.activeInHierarchy);
+    public void SetActive(bool value) => activeSelf = value;
+    public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+
+    public T AddComponent<T>() where T : Component, new()
     {
-        public int layer;
-        public bool activeSelf = true;
-        public Transform transform;
-        internal List<Component> components = new List<Component>();
-
-        public GameObject(string name)
-        {
-            this.name = name;
-            transform = AddComponent<Transform>();
-            Engine.objects.Add(this);
-        }
-
-        public GameObject gameObject => this;
-
-        public bool activeInHierarchy => activeSelf && (!transform.parent || transform.parent.gameObject.activeInHierarchy);
-
-        public void SetActive(bool value) => activeSelf = value;
-
-        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-
-        public T AddComponent<T>() where T : Component, new()
-        {
-            T component = new T { gameObject = this };
-            components.Add(component);
-            return component;
-        }
-    }
-
-    public class Component : Object
-    {
-        public GameObject gameObject;
-
-        public Transform transform => gameObject.transform;
-
-        public T GetComponent<T>() => gameObject.GetComponent<T>();
-    }
-
-    public class MonoBehaviour : Component
-    {
-        internal bool started;
-
-        public void StartCoroutine(IEnumerator routine) => Engine.Resume(routine);
-
-        internal void Send(string message, params object[] args) => GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, args);
-    }
-
-    public class Transform : Component
-    {
-        public Transform parent;
-        public Vector3 localPosition;
-        float angle;
-
-        float worldAngle => angle + (parent ? parent.worldAngle : 0);
-
-        public Vector3 position
-        {
-            get => parent ? parent.position + Turn(parent.worldAngle, localPosition) : localPosition;
-            set => localPosition = parent ? Turn(-parent.worldAngle, value - parent.position) : value;
-        }
-
-        public Vector3 eulerAngles => new Vector3(0, 0, (worldAngle % 360 + 360) % 360);
-
-        public Quaternion rotation
-        {
-            set => angle = value.z - (parent ? parent.worldAngle : 0);
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo) => angle += zAngle;
-
-        public void RotateAround(Vector3 point, Vector3 axis, float degrees)
-        {
-            position = point + Turn(degrees * axis.z, position - point);
-            angle += degrees * axis.z;
-        }
-
-        static Vector3 Turn(float degrees, Vector3 v)
-        {
-            float c = Mathf.Cos(degrees * Mathf.Deg2Rad), s = Mathf.Sin(degrees * Mathf.Deg2Rad);
-            return new Vector3(v.x * c - v.y * s, v.x * s + v.y * c, v.z);
-        }
-    }
-
-    public class SerializeField : Attribute
-    {
-    }
-
-    public class WaitForSeconds
-    {
-        internal float seconds;
-
-        public WaitForSeconds(float seconds) => this.seconds = seconds;
-    }
-
-    public static class Engine
-    {
-        public static List<GameObject> objects = new List<GameObject>();
-        public static Action<string> build;
-        public static string scene;
-        static List<(float at, IEnumerator routine)> routines = new List<(float, IEnumerator)>();
-        static Collider2D dragged;
-
-        public static void Load(string name)
-        {
-            objects.Clear();
-            routines.Clear();
-            scene = name;
-            build(name);
-        }
-
-        internal static void Resume(IEnumerator routine)
-        {
-            if (routine.MoveNext())
-            {
-                routines.Add((Time.time + ((routine.Current as WaitForSeconds)?.seconds ?? Time.deltaTime), routine));
-            }
-        }
-
-        public static void Frame()
-        {
-            Time.time += Time.deltaTime;
-            List<Component> components = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).ToList();
-            foreach (Rigidbody2D body in components.OfType<Rigidbody2D>().Where(b => (b.constraints & RigidbodyConstraints2D.FreezePosition) == 0))
-            {
-                body.transform.position += (Vector3)(Time.deltaTime * body.velocity);
-                body.transform.Rotate(0, 0, body.angularVelocity * Time.deltaTime, Space.Self);
-            }
-            List<Collider2D> colliders = components.OfType<Collider2D>().ToList();
-            foreach (Collider2D trigger in colliders.Where(c => c.isTrigger))
-            {
-                foreach (Collider2D other in colliders.Where(c => c != trigger))
-                {
-                    if (!trigger.Overlaps(other.transform.position, other.size))
-                    {
-                        trigger.touching.Remove(other);
-                    }
-                    else if (trigger.touching.Add(other))
-                    {
-                        Send(trigger.gameObject, "OnTriggerEnter2D", other);
-                    }
-                }
-            }
-            if (Input.GetButtonDown("Mouse"))
-            {
-                dragged = colliders.Find(c => c.Overlaps(Camera.main.ScreenToWorldPoint(Input.mousePosition), new Vector2(0, 0)));
-            }
-            if (Input.GetAxis("Mouse") != 0 && dragged)
-            {
-                Send(dragged.gameObject, "OnMouseDrag");
-            }
-            List<MonoBehaviour> behaviours = objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
-            foreach (MonoBehaviour b in behaviours.Where(b => !b.started && b.gameObject.activeInHierarchy))
-            {
-                b.started = true;
-                b.Send("Start");
-            }
-            foreach (MonoBehaviour b in behaviours.Where(b => b.started && b.gameObject.activeInHierarchy))
-            {
-                b.Send("Update");
-            }
-            foreach (var due in routines.Where(r => r.at <= Time.time).ToList())
-            {
-                routines.Remove(due);
-                Resume(due.routine);
-            }
-            Input.last = new Dictionary<string, float>(Input.axes);
-            if (SceneManager.next != null)
-            {
-                Load(SceneManager.next);
-                SceneManager.next = null;
-            }
-        }
-
-        static void Send(GameObject target, string message, params object[] args)
-        {
-            foreach (MonoBehaviour b in target.components.OfType<MonoBehaviour>())
-            {
-                b.Send(message, args);
-            }
-        }
-    }
-
-    public static class Time
-    {
-        public static float deltaTime = 1 / 60f;
-        public static float time;
-    }
-
-    public static class Input
-    {
-        public static Dictionary<string, float> axes = new Dictionary<string, float>();
-        internal static Dictionary<string, float> last = new Dictionary<string, float>();
-        public static Vector3 mousePosition;
-
-        public static float GetAxis(string axisName) => axes.GetValueOrDefault(axisName);
-
-        public static bool GetButtonDown(string buttonName) => GetAxis(buttonName) != 0 && last.GetValueOrDefault(buttonName) == 0;
-    }
-
-    public static class Debug
-    {
-        public static void Log(object message) => Console.WriteLine(message);
-
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration)
-        {
-        }
-    }
-
-    public static class Application
-    {
-        public static bool hasQuit;
-
-        public static void Quit() => hasQuit = true;
-    }
-
-    public class Camera : Component
-    {
-        public static Camera main => FindObjectOfType<Camera>();
-
-        public Vector3 ScreenToWorldPoint(Vector3 position) => transform.position + new Vector3((position.x - 400) / 100, (position.y - 300) / 100, position.z);
-    }
-
-    public class Animation : Component
-    {
-        public bool isPlaying;
-
-        public void Play() => isPlaying = true;
-    }
-
-    public class Sprite : Object
-    {
-    }
-
-    public class SpriteRenderer : Component
-    {
-        public Sprite sprite;
-        public Color color = Color.white;
+        T component = new T { gameObject = this };
+        components.Add(component);
+        return component;
     }
 }
 
-namespace UnityEngine.SceneManagement
+public class Component : Object
 {
-    public static class SceneManager
-    {
-        internal static string next;
+    public GameObject gameObject;
+    public Transform transform => gameObject.transform;
+    public T GetComponent<T>() => gameObject.GetComponent<T>();
+}
 
-        public static void LoadScene(string sceneName) => next = sceneName;
+public class MonoBehaviour : Component
+{
+    internal bool started;
+    public void StartCoroutine(IEnumerator routine) => Engine.Resume(routine);
+    internal void Send(string message, params object[] args) => GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, args);
+}
+
+public class Transform : Component
+{
+    public Transform parent;
+    public Vector3 localPosition;
+    float angle;
+
+    float worldAngle => angle + (parent ? parent.worldAngle : 0);
+    public Vector3 eulerAngles => new Vector3(0, 0, (worldAngle % 360 + 360) % 360);
+    public Quaternion rotation { set => angle = value.z - (parent ? parent.worldAngle : 0); }
+
+    public Vector3 position
+    {
+        get => parent ? parent.position + Turn(parent.worldAngle, localPosition) : localPosition;
+        set => localPosition = parent ? Turn(-parent.worldAngle, value - parent.position) : value;
     }
+
+    public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo) => angle += zAngle;
+
+    public void RotateAround(Vector3 point, Vector3 axis, float degrees)
+    {
+        position = point + Turn(degrees * axis.z, position - point);
+        angle += degrees * axis.z;
+    }
+
+    static Vector3 Turn(float degrees, Vector3 v)
+    {
+        float c = Mathf.Cos(degrees * Mathf.Deg2Rad), s = Mathf.Sin(degrees * Mathf.Deg2Rad);
+        return new Vector3(v.x * c - v.y * s, v.x * s + v.y * c, v.z);
+    }
+}
+
+public class SerializeField : Attribute
+{
+}
+
+public class WaitForSeconds
+{
+    internal float seconds;
+    public WaitForSeconds(float seconds) => this.seconds = seconds;
+}
+
+public static class Engine
+{
+    public static List<GameObject> objects = new List<GameObject>();
+    public static Action<string> build;
+    public static string scene;
+    static List<(float at, IEnumerator routine)> routines = new List<(float, IEnumerator)>();
+    static Collider2D dragged;
+
+    public static void Load(string name)
+    {
+        objects.Clear();
+        routines.Clear();
+        scene = name;
+        build(name);
+    }
+
+    internal static void Resume(IEnumerator routine)
+    {
+        if (routine.MoveNext())
+        {
+            routines.Add((Time.time + ((routine.Current as WaitForSeconds)?.seconds ?? Time.deltaTime), routine));
+        }
+    }
+
+    public static void Frame()
+    {
+        Time.time += Time.deltaTime;
+        foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>().Where(b => (b.constraints & RigidbodyConstraints2D.FreezePosition) == 0))
+        {
+            body.transform.position += (Vector3)(Time.deltaTime * body.velocity);
+            body.transform.Rotate(0, 0, body.angularVelocity * Time.deltaTime, Space.Self);
+        }
+        Collider2D[] colliders = Object.FindObjectsOfType<Collider2D>();
+        foreach (Collider2D trigger in colliders.Where(c => c.isTrigger))
+        {
+            List<Collider2D> touching = colliders.Where(c => c != trigger && trigger.Overlaps(c.transform.position, c.size)).ToList();
+            foreach (Collider2D other in touching.Except(trigger.touching))
+            {
+                Send(trigger.gameObject, "OnTriggerEnter2D", other);
+            }
+            trigger.touching = touching;
+        }
+        if (Input.GetButtonDown("Mouse"))
+        {
+            dragged = colliders.FirstOrDefault(c => c.Overlaps(Camera.main.ScreenToWorldPoint(Input.mousePosition), new Vector2(0, 0)));
+        }
+        if (Input.GetAxis("Mouse") != 0 && dragged)
+        {
+            Send(dragged.gameObject, "OnMouseDrag");
+        }
+        List<MonoBehaviour> behaviours = objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+        foreach (MonoBehaviour b in behaviours.Where(b => !b.started && b.gameObject.activeInHierarchy))
+        {
+            b.started = true;
+            b.Send("Start");
+        }
+        foreach (MonoBehaviour b in behaviours.Where(b => b.started && b.gameObject.activeInHierarchy))
+        {
+            b.Send("Update");
+        }
+        foreach (var due in routines.Where(r => r.at <= Time.time).ToList())
+        {
+            routines.Remove(due);
+            Resume(due.routine);
+        }
+        Input.last = new Dictionary<string, float>(Input.axes);
+        if (SceneManager.next != null)
+        {
+            Load(SceneManager.next);
+            SceneManager.next = null;
+        }
+    }
+
+    static void Send(GameObject target, string message, params object[] args)
+    {
+        foreach (MonoBehaviour b in target.components.OfType<MonoBehaviour>())
+        {
+            b.Send(message, args);
+        }
+    }
+}
+
+public static class Time
+{
+    public static float deltaTime = 1 / 60f, time;
+}
+
+public static class Input
+{
+    public static Dictionary<string, float> axes = new Dictionary<string, float>();
+    internal static Dictionary<string, float> last = new Dictionary<string, float>();
+    public static Vector3 mousePosition;
+    public static float GetAxis(string axisName) => axes.GetValueOrDefault(axisName);
+    public static bool GetButtonDown(string buttonName) => GetAxis(buttonName) != 0 && last.GetValueOrDefault(buttonName) == 0;
+}
+
+public static class Debug
+{
+    public static void Log(object message) => Console.WriteLine(message);
+
+    public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration)
+    {
+    }
+}
+
+public static class Application
+{
+    public static bool hasQuit;
+    public static void Quit() => hasQuit = true;
+}
+
+public class Camera : Component
+{
+    public static Camera main => FindObjectOfType<Camera>();
+    public Vector3 ScreenToWorldPoint(Vector3 position) => transform.position + new Vector3((position.x - 400) / 100, (position.y - 300) / 100, position.z);
+}
+
+public class Animation : Component
+{
+    public bool isPlaying;
+    public void Play() => isPlaying = true;
+}
+
+public class Sprite : Object
+{
+}
+
+public class SpriteRenderer : Component
+{
+    public Sprite sprite;
+    public Color color = Color.white;
 }

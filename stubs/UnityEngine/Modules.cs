@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the UI slider and the TextMesh Pro text that the game uses.
+// Stand-in for the Unity engine: the UI slider, the TextMesh Pro text and scene management.
 using System;
 
 namespace UnityEngine.UI
@@ -21,5 +21,14 @@ namespace TMPro
     public class TextMeshProUGUI : UnityEngine.Component
     {
         public string text;
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager
+    {
+        internal static string next;
+        public static void LoadScene(string sceneName) => next = sceneName;
     }
 }
