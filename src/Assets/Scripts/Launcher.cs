@@ -31,6 +31,7 @@ public class Launcher : MonoBehaviour
     {
         Rotate();
         CheckForGround();
+        Walk();
         CheckCamera();
         CheckUngrab();
     }
@@ -49,12 +50,12 @@ public class Launcher : MonoBehaviour
         {
             if (Input.GetAxis("Horizontal") > 0)
             {
-                transform.position = Vector2.MoveTowards(transform.position, new Vector2(transform.position.x + 10, transform.position.x), walkingSpeed * Time.deltaTime);
+                transform.position = Vector2.MoveTowards(transform.position, new Vector2(transform.position.x + 10, transform.position.y), walkingSpeed * Time.deltaTime);
 
             }
             else if (Input.GetAxis("Horizontal") < 0)
             {
-                transform.position = Vector2.MoveTowards(transform.position, new Vector2(transform.position.x - 10, transform.position.x), walkingSpeed * Time.deltaTime);
+                transform.position = Vector2.MoveTowards(transform.position, new Vector2(transform.position.x - 10, transform.position.y), walkingSpeed * Time.deltaTime);
             }
         }
     }
