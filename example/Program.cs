@@ -1,6 +1,4 @@
-// The host's part, as the Unity editor would play it: builds the game's scenes from its scripts, wired
-// as the Inspector would, runs the frames that an input script on standard input asks for, and prints
-// what a player would see.
+// The host's part: builds the scenes from the scripts, wired as the Inspector would, and plays an input script.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -63,24 +61,27 @@ public static class Program
 
     public static T Get<T>(string name) where T : Component => Engine.objects.Find(o => o.name == name)?.GetComponent<T>();
 
-    static bool Shown(string name) => Get<Transform>(name).gameObject.activeInHierarchy;
+    public static bool Shown(string name) => Get<Transform>(name).gameObject.activeInHierarchy;
 
     static string State()
     {
-        string time = $"t={Time.time:F2} {Engine.scene}:";
+        string state = $"t={Time.time:F2} {Engine.scene}:";
         if (Engine.scene == "Carrier")
         {
-            return $"{time} carrier animation playing {Get<Animation>("Carrier").isPlaying}";
+            return state + " carrier animation playing " + Get<Animation>("Carrier").isPlaying;
         }
         Launcher climber = Get<Launcher>("Climber");
         Rigidbody2D body = climber.GetComponent<Rigidbody2D>();
         LaunchSlider meter = Get<LaunchSlider>("Launch Slider");
-        string hands = string.Concat(new[] { "Left Arm", "Right Arm" }.Select(Get<Grabber>).Select(h =>
-            $" | {h.gameObject.name}: touching {h.collidingWithWall} grabbing {h.grabbing} {h.GetComponent<SpriteRenderer>().sprite?.name} {(h.GetComponent<SpriteRenderer>().color == Color.green ? "green" : "white")}"));
-        return $"{time} climber at {climber.transform.position} velocity {body.velocity} spin {body.angularVelocity:F1} launching {climber.launching} grabbing {climber.grabbing} walking {climber.walking}{hands}"
-            + $" | meter {meter.GetComponent<Slider>().value:F2} shown {Shown("Launch Slider")} sweet spot {meter.maxHitValue:F2} aim {meter.transform.eulerAngles.z:F1}"
-            + $" | {(Shown("vcam1") ? "vcam1" : "vcam2")} camera at {Camera.main.transform.position}"
-            + $" | text \"{Get<TextMeshProUGUI>("Text").text}\" continue {Shown("Continue")} menu {Shown("Menu")} | draggable at {Get<Transform>("Draggable").position}";
+        state += $" climber at {climber.transform.position} velocity {body.velocity} spin {body.angularVelocity:F1} launching {climber.launching} grabbing {climber.grabbing} walking {climber.walking}";
+        foreach (string arm in new[] { "Left Arm", "Right Arm" })
+        {
+            SpriteRenderer look = Get<SpriteRenderer>(arm);
+            state += $" | {arm}: touching {Get<Grabber>(arm).collidingWithWall} grabbing {Get<Grabber>(arm).grabbing} {look.sprite?.name} {(look.color == Color.green ? "green" : "white")}";
+        }
+        return state + $" | meter {meter.GetComponent<Slider>().value:F2} shown {Shown("Launch Slider")} sweet spot {meter.maxHitValue:F2} aim {meter.transform.eulerAngles.z:F1}"
+            + $" | {(Shown("vcam1") ? "vcam1" : "vcam2")} camera at {Camera.main.transform.position} | text \"{Get<TextMeshProUGUI>("Text").text}\" continue {Shown("Continue")}"
+            + $" menu {Shown("Menu")} | draggable at {Get<Transform>("Draggable").position}";
     }
 
     public static void Build(string scene)

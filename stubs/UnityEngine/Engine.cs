@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: objects, behaviours, the frame loop, coroutines, input and the host's hooks.
+// Stand-in for the Unity engine: objects, behaviours, the frame loop, coroutines, input, values and the host's hooks.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -21,7 +21,7 @@ public class GameObject : Object
     public int layer;
     public bool activeSelf = true;
     public Transform transform;
-    internal List<Component> components = new List<Component>();
+    internal List<Component> components = new();
 
     public GameObject(string name)
     {
@@ -54,7 +54,6 @@ public class MonoBehaviour : Component
 {
     internal bool started;
     public void StartCoroutine(IEnumerator routine) => Engine.Resume(routine);
-    internal void Send(string message, params object[] args) => GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, args);
 }
 
 public class Transform : Component
@@ -100,10 +99,10 @@ public class WaitForSeconds
 
 public static class Engine
 {
-    public static List<GameObject> objects = new List<GameObject>();
+    public static List<GameObject> objects = new();
     public static Action<string> build;
     public static string scene;
-    static List<(float at, IEnumerator routine)> routines = new List<(float, IEnumerator)>();
+    static List<(float at, IEnumerator routine)> routines = new();
     static Collider2D dragged;
 
     public static void Load(string name)
@@ -125,6 +124,10 @@ public static class Engine
     public static void Frame()
     {
         Time.time += Time.deltaTime;
+        List<MonoBehaviour> behaviours = objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+        List<MonoBehaviour> starting = behaviours.Where(b => !b.started && b.gameObject.activeInHierarchy).ToList();
+        starting.ForEach(b => b.started = true);
+        Send(starting, "Start");
         foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>().Where(b => (b.constraints & RigidbodyConstraints2D.FreezePosition) == 0))
         {
             body.transform.position += (Vector3)(Time.deltaTime * body.velocity);
@@ -136,7 +139,7 @@ public static class Engine
             List<Collider2D> touching = colliders.Where(c => c != trigger && trigger.Overlaps(c.transform.position, c.size)).ToList();
             foreach (Collider2D other in touching.Except(trigger.touching))
             {
-                Send(trigger.gameObject, "OnTriggerEnter2D", other);
+                Send(trigger.gameObject.components, "OnTriggerEnter2D", other);
             }
             trigger.touching = touching;
         }
@@ -146,24 +149,15 @@ public static class Engine
         }
         if (Input.GetAxis("Mouse") != 0 && dragged)
         {
-            Send(dragged.gameObject, "OnMouseDrag");
+            Send(dragged.gameObject.components, "OnMouseDrag");
         }
-        List<MonoBehaviour> behaviours = objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
-        foreach (MonoBehaviour b in behaviours.Where(b => !b.started && b.gameObject.activeInHierarchy))
-        {
-            b.started = true;
-            b.Send("Start");
-        }
-        foreach (MonoBehaviour b in behaviours.Where(b => b.started && b.gameObject.activeInHierarchy))
-        {
-            b.Send("Update");
-        }
+        Send(behaviours.Where(b => b.started && b.gameObject.activeInHierarchy), "Update");
         foreach (var due in routines.Where(r => r.at <= Time.time).ToList())
         {
             routines.Remove(due);
             Resume(due.routine);
         }
-        Input.last = new Dictionary<string, float>(Input.axes);
+        Input.last = new(Input.axes);
         if (SceneManager.next != null)
         {
             Load(SceneManager.next);
@@ -171,11 +165,11 @@ public static class Engine
         }
     }
 
-    static void Send(GameObject target, string message, params object[] args)
+    static void Send(IEnumerable<Component> targets, string message, params object[] args)
     {
-        foreach (MonoBehaviour b in target.components.OfType<MonoBehaviour>())
+        foreach (MonoBehaviour b in targets.OfType<MonoBehaviour>())
         {
-            b.Send(message, args);
+            b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(b, args);
         }
     }
 }
@@ -187,8 +181,8 @@ public static class Time
 
 public static class Input
 {
-    public static Dictionary<string, float> axes = new Dictionary<string, float>();
-    internal static Dictionary<string, float> last = new Dictionary<string, float>();
+    public static Dictionary<string, float> axes = new();
+    internal static Dictionary<string, float> last = new();
     public static Vector3 mousePosition;
     public static float GetAxis(string axisName) => axes.GetValueOrDefault(axisName);
     public static bool GetButtonDown(string buttonName) => GetAxis(buttonName) != 0 && last.GetValueOrDefault(buttonName) == 0;
@@ -229,4 +223,58 @@ public class SpriteRenderer : Component
 {
     public Sprite sprite;
     public Color color = Color.white;
+}
+
+public record struct Vector2(float x, float y)
+{
+    public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
+    public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
+    public static Vector2 operator *(float d, Vector2 v) => new Vector2(d * v.x, d * v.y);
+    public override string ToString() => $"({x:F2}, {y:F2})";
+
+    public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)
+    {
+        float dx = target.x - current.x, dy = target.y - current.y, distance = MathF.Sqrt(dx * dx + dy * dy);
+        return distance <= maxDistanceDelta ? target : new Vector2(current.x + dx / distance * maxDistanceDelta, current.y + dy / distance * maxDistanceDelta);
+    }
+}
+
+public record struct Vector3(float x, float y, float z)
+{
+    public static Vector3 forward => new Vector3(0, 0, 1);
+    public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+    public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+    public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
+}
+
+public struct Quaternion
+{
+    public float z;
+    public static Quaternion Euler(float x, float y, float z) => new Quaternion { z = z };
+}
+
+public enum Space
+{
+    Self
+}
+
+public static class Mathf
+{
+    public const float Deg2Rad = MathF.PI / 180, Rad2Deg = 180 / MathF.PI;
+    public static float Abs(float f) => MathF.Abs(f);
+    public static float Cos(float f) => MathF.Cos(f);
+    public static float Sin(float f) => MathF.Sin(f);
+}
+
+public static class Random
+{
+    static readonly System.Random random = new();
+    public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)random.NextDouble() * (maxInclusive - minInclusive);
+}
+
+public record struct Color(float r, float g, float b, float a)
+{
+    public static Color green => new Color(0, 1, 0, 1);
+    public static Color white => new Color(1, 1, 1, 1);
+    public static Color yellow => new Color(1, 0.92f, 0.016f, 1);
 }

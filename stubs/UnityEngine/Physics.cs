@@ -24,7 +24,7 @@ public class Collider2D : Component
 {
     public Vector2 size = new Vector2(1, 1);
     public bool isTrigger;
-    internal List<Collider2D> touching = new List<Collider2D>();
+    internal List<Collider2D> touching = new();
     internal bool Overlaps(Vector2 center, Vector2 extent) => Mathf.Abs(center.x - transform.position.x) * 2 < size.x + extent.x && Mathf.Abs(center.y - transform.position.y) * 2 < size.y + extent.y;
 }
 
