@@ -91,13 +91,12 @@ public class GameTests
         climber.launching = true;
         Do("30 Grab=1 Horizontal=-1");
         Assert.Equal(331, climber.transform.eulerAngles.z, 0);
-        Assert.False(Get<Grabber>("Left Arm").grabbing);
+        Do("1 Ungrab=1");
+        Assert.False(hand.grabbing);
+        Do("1 Grab=1");
         Do("140");
         Assert.True(hand.grabbing);
         Do("20");
-        Assert.False(hand.grabbing);
-        Do("1 Grab=1");
-        Do("1 Ungrab=1");
         Assert.False(hand.grabbing);
     }
 
@@ -112,14 +111,17 @@ public class GameTests
     [Fact]
     public void CamerasSwitchOutsideTheBoundsAndFollowBeyondFiveUnits()
     {
-        climber.transform.position = new Vector3(5, 4.9f, 0);
-        Do("1");
-        Assert.True(Shown("vcam2") && !Shown("vcam1"));
-        Assert.Equal(0, Camera.main.transform.position.y);
-        climber.transform.position = new Vector3(0, 5.1f, 0);
+        climber.transform.position = new Vector3(0, 4.9f, 0);
         Do("1");
         Assert.True(Shown("vcam1") && !Shown("vcam2"));
+        Assert.Equal(0, Camera.main.transform.position.y);
+        climber.transform.position = new Vector3(5, 5.1f, 0);
+        Do("1");
+        Assert.True(Shown("vcam2") && !Shown("vcam1"));
         Assert.Equal(new Vector3(0, 5.1f, -10), Camera.main.transform.position);
+        climber.transform.position = new Vector3(0, 2, 0);
+        Do("1");
+        Assert.True(Shown("vcam1"));
     }
 
     [Fact]
