@@ -34,7 +34,7 @@ public static class Program
         if (words[0] == "click")
         {
             bool next = words[1] == "continue";
-            if (Get<Transform>(next ? "Continue" : "Quit")?.gameObject.activeInHierarchy != true)
+            if (!Shown(next ? "Continue" : "Quit"))
             {
                 Console.WriteLine("The " + words[1] + " button is not shown");
             }
@@ -61,7 +61,7 @@ public static class Program
 
     public static T Get<T>(string name) where T : Component => Engine.objects.Find(o => o.name == name)?.GetComponent<T>();
 
-    public static bool Shown(string name) => Get<Transform>(name).gameObject.activeInHierarchy;
+    public static bool Shown(string name) => Get<Transform>(name)?.gameObject.activeInHierarchy == true;
 
     static string State()
     {
