@@ -82,15 +82,17 @@ public class GameTests
         Assert.True(climber.grabbing);
     }
 
-    [Fact]
-    public void OneHandSwingsTheClimberAndLetsGoAfterThreeSecondsOrOnUngrab()
+    [Theory]
+    [InlineData("Right Arm", -1)]
+    [InlineData("Left Arm", 1)]
+    public void OneHandSwingsTheClimberAndLetsGoAfterThreeSecondsOrOnUngrab(string arm, int side)
     {
-        Grabber hand = Get<Grabber>("Right Arm");
-        climber.transform.position = new Vector3(-5.4f, 9.5f, 0);
+        Grabber hand = Get<Grabber>(arm);
+        climber.transform.position = new Vector3(5.4f * side, 9.5f, 0);
         body.velocity = new Vector2(0, 0.01f);
         climber.launching = true;
-        Do("30 Grab=1 Horizontal=-1");
-        Assert.Equal(331, climber.transform.eulerAngles.z, 0);
+        Do("30 Grab=1 Horizontal=" + side);
+        Assert.Equal((360 + 29 * side) % 360, climber.transform.eulerAngles.z, 0);
         Do("1 Ungrab=1");
         Assert.False(hand.grabbing);
         Do("1 Grab=1");

@@ -190,7 +190,7 @@ public class Launcher : MonoBehaviour
     public void Ungrab(Grabber h)
     {
         h.grabbing = false;
-        grabbing = false;
+        grabbing = hand.grabbing || hand1.grabbing;
 
     }
 }
