@@ -64,13 +64,13 @@ public class Launcher : MonoBehaviour
     {
         if (transform.position.x > CamMaxX || transform.position.x < CamMinX)
         {
-            vcam2.gameObject.SetActive(true);
-            vcam1.gameObject.SetActive(false);
+            vcam2.SetActive(true);
+            vcam1.SetActive(false);
         }
         else
         {
-            vcam1.gameObject.SetActive(true);
-            vcam2.gameObject.SetActive(false);
+            vcam1.SetActive(true);
+            vcam2.SetActive(false);
         }
     }
 

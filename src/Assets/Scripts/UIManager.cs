@@ -16,11 +16,11 @@ public class UIManager : MonoBehaviour
 
     private void ToggleUI(GameObject ui)
     {
-        if (ui.gameObject.activeSelf)
+        if (ui.activeSelf)
         {
-            ui.gameObject.SetActive(false);
+            ui.SetActive(false);
             return;
         }
-        ui.gameObject.SetActive(true);
+        ui.SetActive(true);
     }
 }
