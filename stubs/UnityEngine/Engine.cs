@@ -129,7 +129,7 @@ public static class Engine
         Send(starting, "Start");
         foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>().Where(b => (b.constraints & RigidbodyConstraints2D.FreezePosition) == 0))
         {
-            body.transform.position += (Vector3)(Time.deltaTime * body.velocity);
+            body.transform.position += Time.deltaTime * body.velocity;
             body.transform.Rotate(0, 0, body.angularVelocity * Time.deltaTime, Space.Self);
         }
         Collider2D[] colliders = Object.FindObjectsOfType<Collider2D>();
